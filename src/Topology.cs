@@ -1,0 +1,443 @@
+using Bentley.MstnPlatformNET;
+using Bentley.DgnPlatformNET;
+using Bentley.GeometryNET;
+using Bentley.DgnPlatformNET.Elements;
+
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using System.Runtime.InteropServices;
+
+namespace orthotiles
+{
+    public static class Topology
+    {
+        /// <summary>
+        /// Determinates if given point is inside of polygon on XY plane
+        /// </summary>
+        /// <param name="point">3d point of interes</param>
+        /// <param name="polygonVertices">list of vertices of polygon</param>
+        /// <returns></returns>
+        public static bool IsInsidePolygonXY(DPoint3d point, List<DPoint3d> polygonVertices)
+        {
+            bool isInside = false;
+            DPoint3d rayOut = new DPoint3d(long.MaxValue, point.Y);
+            DSegment3d ray = new DSegment3d(point, rayOut);
+            DSegment3d side = new DSegment3d();
+            DPoint3d pCommon;
+            double factor0, factor1;
+            int intersectionCount = 0;
+
+            for (int i = 0; i < polygonVertices.Count-1; i++)
+            {
+                side.StartPoint = polygonVertices[i];
+                side.EndPoint = polygonVertices[i + 1];
+                if (DSegment3d.IntersectXY(ray, side, out factor0, out pCommon, out factor1, out _)
+                    && factor0 > 0 && factor0 < 1 && factor1 > 0 && factor1 < 1)
+                {
+                    ++intersectionCount;
+                }
+            }
+
+            side.StartPoint = polygonVertices[polygonVertices.Count - 1];
+            side.EndPoint = polygonVertices[0];
+            if (DSegment3d.IntersectXY(ray, side, out factor0, out pCommon, out factor1, out _)
+                && factor0 > 0 && factor0 < 1 && factor1 > 0 && factor1 < 1)
+            {
+                ++intersectionCount;
+            }
+            // if is insection occured odd number of times it means that point is inside
+            if (intersectionCount % 2 != 0)
+            {
+                isInside = true;
+            }
+
+            return isInside;
+        }
+
+        /// <summary>
+        /// Creates polygon offset line from inserted vertices list
+        /// </summary>
+        /// <param name="vertList">list of 3d points</param>
+        /// <param name="offset">value of offset</param>
+        /// <returns></returns>
+        public static DPoint3d[] OffsetBoundaryLineXY(List<DPoint3d> vertList, double offset)
+        {
+            int count = vertList.Count;
+            DPoint3d[] outVertices = new DPoint3d[count * 2];
+            DSegment3d lineA = new DSegment3d();
+            DSegment3d lineB = new DSegment3d();
+            DPoint3d startPointA = new DPoint3d();
+            DPoint3d endPointA = new DPoint3d();
+            DPoint3d startPointB = new DPoint3d();
+            DPoint3d endPointB = new DPoint3d();
+            DPoint3d pCommon;
+            double param0, param1;
+
+            // Offsetting boundary line inside of tile on first line
+            DVector3d refVector1 = new DVector3d(vertList[0], vertList[1]);
+            lineA = new DSegment3d(vertList[0], vertList[1]);
+            DPoint3d tmpPoint = lineA.PointAtFraction((offset / refVector1.MagnitudeXY) * (-1.0));
+
+            DVector3d tmpVect1 = refVector1.Rotate90CCWXY();
+            DVector3d tmpVect2 = refVector1.Rotate90CWXY();
+            tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+
+            outVertices[0].X = tmpPoint.X + tmpVect1.X;
+            outVertices[0].Y = tmpPoint.Y + tmpVect1.Y;
+            outVertices[count * 2 - 1].X = tmpPoint.X + tmpVect2.X;
+            outVertices[count * 2 - 1].Y = tmpPoint.Y + tmpVect2.Y;
+
+            // Offsetting boundary line inside of tile -> 2nd line to next one before last
+            for (int i = 1; i < count - 1; i++)
+            {
+                refVector1 = new DVector3d(vertList[i - 1], vertList[i]);
+                DVector3d refVector2 = new DVector3d(vertList[i], vertList[i + 1]);
+                tmpVect1 = refVector1.Rotate90CCWXY();
+                tmpVect2 = refVector1.Rotate90CWXY();
+                DVector3d tmpVect3 = refVector2.Rotate90CCWXY();
+                DVector3d tmpVect4 = refVector2.Rotate90CWXY();
+
+                tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+                tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+                tmpVect3.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
+                tmpVect4.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
+
+                startPointA.X = vertList[i - 1].X + tmpVect1.X;
+                startPointA.Y = vertList[i - 1].Y + tmpVect1.Y;
+                endPointA.X = vertList[i].X + tmpVect1.X;
+                endPointA.Y = vertList[i].Y + tmpVect1.Y;
+
+                startPointB.X = vertList[i].X + tmpVect3.X;
+                startPointB.Y = vertList[i].Y + tmpVect3.Y;
+                endPointB.X = vertList[i + 1].X + tmpVect3.X;
+                endPointB.Y = vertList[i + 1].Y + tmpVect3.Y;
+
+                lineA = new DSegment3d(startPointA, endPointA);
+                lineB = new DSegment3d(startPointB, endPointB);
+                bool areIntersecting = DSegment3d.IntersectXY(lineA, lineB,
+                                                              out param0, out pCommon, out param1, out _);
+                if(!areIntersecting)
+                {
+                    outVertices[i] = endPointA;
+                }
+                else
+                {
+                    outVertices[i] = pCommon;
+                }
+
+                startPointA.X = vertList[i - 1].X + tmpVect2.X;
+                startPointA.Y = vertList[i - 1].Y + tmpVect2.Y;
+                endPointA.X = vertList[i].X + tmpVect2.X;
+                endPointA.Y = vertList[i].Y + tmpVect2.Y;
+
+                startPointB.X = vertList[i].X + tmpVect4.X;
+                startPointB.Y = vertList[i].Y + tmpVect4.Y;
+                endPointB.X = vertList[i + 1].X + tmpVect4.X;
+                endPointB.Y = vertList[i + 1].Y + tmpVect4.Y;
+
+                lineA = new DSegment3d(startPointA, endPointA);
+                lineB = new DSegment3d(startPointB, endPointB);
+                areIntersecting = DSegment3d.IntersectXY(lineA, lineB,
+                                                         out param0, out pCommon, out param1, out _);
+                if (!areIntersecting)
+                {
+                    outVertices[2 * count - 1 - i] = endPointA;
+                }
+                else
+                {
+                    outVertices[2 * count - 1 - i] = pCommon;
+                }
+            }
+
+            // Offsetting boundary line inside of tile last line
+            refVector1 = new DVector3d(vertList[count - 2], vertList[count - 1]);
+            lineA = new DSegment3d(vertList[count - 2], vertList[count - 1]);
+            tmpPoint = lineA.PointAtFraction(1.0 + offset / refVector1.MagnitudeXY);
+            
+            tmpVect1 = refVector1.Rotate90CCWXY();
+            tmpVect2 = refVector1.Rotate90CWXY();
+            tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+
+            outVertices[count - 1].X = tmpPoint.X + tmpVect1.X;
+            outVertices[count - 1].Y = tmpPoint.Y + tmpVect1.Y;
+            outVertices[count].X = tmpPoint.X + tmpVect2.X;
+            outVertices[count].Y = tmpPoint.Y + tmpVect2.Y;
+
+            return outVertices;
+        }
+
+        /// <summary>
+        /// Creates offsetted polygon with given vertices and given offset
+        /// </summary>
+        /// <param name="vertList">list of 2d points</param>
+        /// <param name="offset">offset from horizontal position</param>
+        /// <returns></returns>
+        public static DPoint3d[] OffsetBoundaryAreaXY(List<DPoint3d> vertList, double offset)
+        {
+            int count = vertList.Count;
+            DPoint3d[] outVertices = new DPoint3d[count];
+            DSegment3d lineA = new DSegment3d();
+            DSegment3d lineB = new DSegment3d();
+            DPoint3d startPointA = new DPoint3d();
+            DPoint3d endPointA = new DPoint3d();
+            DPoint3d startPointB = new DPoint3d();
+            DPoint3d endPointB = new DPoint3d();
+            DPoint3d pCommon;
+            double param0, param1;
+
+            // Offsetting first boundary
+            DVector3d lastToFirstVector = new DVector3d(vertList[count - 1], vertList[0]);
+            DVector3d firstToNextVector = new DVector3d(vertList[0], vertList[1]);
+            DVector3d rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
+            DVector3d rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+
+            rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
+            rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+
+            startPointA.X = vertList[count - 1].X + rotateLastToFirstVector.X;
+            startPointA.Y = vertList[count - 1].Y + rotateLastToFirstVector.Y;
+            endPointA.X = vertList[0].X + rotateLastToFirstVector.X;
+            endPointA.Y = vertList[0].Y + rotateLastToFirstVector.Y;
+
+            startPointB.X = vertList[0].X + rotateFirstToNextVector.X;
+            startPointB.Y = vertList[0].Y + rotateFirstToNextVector.Y;
+            endPointB.X = vertList[1].X + rotateFirstToNextVector.X;
+            endPointB.Y = vertList[1].Y + rotateFirstToNextVector.Y;
+
+            lineA = new DSegment3d(startPointA, endPointA);
+            lineB = new DSegment3d(startPointB, endPointB);
+            bool intersect = DSegment3d.IntersectXY(lineA, lineB,
+                                                    out param0, out pCommon, out param1, out _);
+            
+            if (!intersect)
+            {
+                outVertices[0] = endPointA;
+            }
+            else
+            {
+                outVertices[0] = pCommon;
+            }
+
+            // Inverting offsetted boundary point if it's outside of polygon
+            if(IsInsidePolygonXY(outVertices[0], vertList) == false)
+            {
+                lastToFirstVector = new DVector3d(vertList[0], outVertices[0]);
+                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                outVertices[0].X = lastToFirstVector.X + vertList[0].X;
+                outVertices[0].Y = lastToFirstVector.Y + vertList[0].Y;
+            }
+
+            // Offsetting boundary from 2nd to next before last
+            for(int i = 1; i < count - 1; i++)
+            {
+                lastToFirstVector = new DVector3d(vertList[i - 1], vertList[i]);
+                firstToNextVector = new DVector3d(vertList[i], vertList[i + 1]);
+                rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
+                rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+
+                rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
+                rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+
+                startPointA.X = vertList[i - 1].X + rotateLastToFirstVector.X;
+                startPointA.Y = vertList[i - 1].Y + rotateLastToFirstVector.Y;
+                endPointA.X = vertList[i].X + rotateLastToFirstVector.X;
+                endPointA.Y = vertList[i].Y + rotateLastToFirstVector.Y;
+
+                startPointB.X = vertList[i].X + rotateFirstToNextVector.X;
+                startPointB.Y = vertList[i].Y + rotateFirstToNextVector.Y;
+                endPointB.X = vertList[i + 1].X + rotateFirstToNextVector.X;
+                endPointB.Y = vertList[i + 1].Y + rotateFirstToNextVector.Y;
+
+                lineA = new DSegment3d(startPointA, endPointA);
+                lineB = new DSegment3d(startPointB, endPointB);
+                intersect = DSegment3d.IntersectXY(lineA, lineB,
+                                                   out param0, out pCommon, out param1, out _);
+
+                if (!intersect)
+                {
+                    outVertices[i] = endPointA;
+                }
+                else
+                {
+                    outVertices[i] = pCommon;
+                }
+                if (IsInsidePolygonXY(outVertices[i], vertList) == false)
+                {
+                    lastToFirstVector = new DVector3d(vertList[i], outVertices[i]);
+                    lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                    lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                    outVertices[i].X = lastToFirstVector.X + vertList[i].X;
+                    outVertices[i].Y = lastToFirstVector.Y + vertList[i].Y;
+                }
+            }
+
+            // Offsetting last boundary
+            lastToFirstVector = new DVector3d(vertList[count - 2], vertList[count - 1]);
+            firstToNextVector = new DVector3d(vertList[count - 1], vertList[0]);
+            rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
+            rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+
+            rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
+            rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+
+            startPointA.X = vertList[count - 2].X + rotateLastToFirstVector.X;
+            startPointA.Y = vertList[count - 2].Y + rotateLastToFirstVector.Y;
+            endPointA.X = vertList[count - 1].X + rotateLastToFirstVector.X;
+            endPointA.Y = vertList[count - 1].Y + rotateLastToFirstVector.Y;
+
+            startPointB.X = vertList[count - 1].X + rotateFirstToNextVector.X;
+            startPointB.Y = vertList[count - 1].Y + rotateFirstToNextVector.Y;
+            endPointB.X = vertList[0].X + rotateFirstToNextVector.X;
+            endPointB.Y = vertList[0].Y + rotateFirstToNextVector.Y;
+
+            lineA = new DSegment3d(startPointA, endPointA);
+            lineB = new DSegment3d(startPointB, endPointB);
+            intersect = DSegment3d.IntersectXY(lineA, lineB,
+                                               out param0, out pCommon, out param1, out _);
+
+            if (!intersect)
+            {
+                outVertices[count - 1] = endPointA;
+            }
+            else
+            {
+                outVertices[count - 1] = pCommon;
+            }
+
+            if(IsInsidePolygonXY(outVertices[count-1], vertList) == false)
+            {
+                lastToFirstVector = new DVector3d(vertList[count - 1], outVertices[count - 1]);
+                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
+                outVertices[count - 1].X = lastToFirstVector.X + vertList[count - 1].X;
+                outVertices[count - 1].Y = lastToFirstVector.Y + vertList[count - 1].Y;
+            }
+
+            return outVertices;
+        }
+
+        /// <summary>
+        /// Retrieves UOR to master unit ratio from active DGN model.
+        /// </summary>
+        /// <returns>master unit ratio</returns>
+        public static double UorInMU()
+        {
+            return model.GetModelInfo().UorPerMaster;
+        }
+
+        /// <summary>
+        /// performs the Douglas-Peucker alghorithm to simplify polygon
+        /// </summary>
+        /// <param name="initialPoints">Points defining the polygon</param>
+        /// <param name="tolerance">The tolerance [in MU] when simplifying, can be 0.1-0.25</param>
+        /// <returns>the simplified list of polygon points</returns>
+        public static List<DPoint3d> DouglasPeuckerXY(List<DPoint3d> initialPoints, double tolerance)
+        {
+
+            if (initialPoints == null || initialPoints.Count <= 3)
+            {
+                return initialPoints;
+            }
+            tolerance *= UorInMU();
+
+            int first = 0;
+            int last = initialPoints.Count - 1;
+
+            List<int> indexs = new List<int>();
+            indexs.Add(first);
+            indexs.Add(last);
+            while (initialPoints[first].Equals(initialPoints[last]))
+            {
+                last--;
+            }
+            DouglasPeucker(initialPoints, first, last, tolerance, ref indexs);
+
+            List<DPoint3d> res = new List<DPoint3d>();
+            indexs.Sort();
+
+            foreach (int i in indexs)
+            {
+                res.Add(initialPoints[i]);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// internal recurse
+        /// </summary>
+        private static void DouglasPeucker(List<DPoint3d> points, int firstPoint, int lastPoint, double tolerance, ref List<int> pointIndexToKeep)
+        {
+            double maxDistance = 0;
+            double distance = 0;
+            int indexFurtherPoint = 0;
+
+            for (int i = firstPoint + 1; i < lastPoint; i++)
+            {
+                distance = PerpLenghtXY(points[firstPoint], points[lastPoint], points[i]);
+                if (distance > maxDistance)
+                {
+                    maxDistance = distance;
+                    indexFurtherPoint = i;
+                }
+            }
+
+            if (maxDistance > tolerance)
+            {
+                pointIndexToKeep.Add(indexFurtherPoint);
+
+                DouglasPeucker(points, firstPoint, indexFurtherPoint, tolerance, ref pointIndexToKeep);
+                DouglasPeucker(points, indexFurtherPoint, lastPoint, tolerance, ref pointIndexToKeep);
+            }
+        }
+
+        /// <summary>
+        /// returns the perpendicular distance from a Point3d to a line
+        /// </summary>
+        public static double PerpLenghtXY(DPoint3d a, DPoint3d b, DPoint3d c)
+        {
+            double top = Math.Abs((a.Y - b.Y) * c.X + (b.X - a.X) * c.Y + (a.X * b.Y - b.X * a.Y));
+            double bottom = Math.Sqrt(Math.Pow(a.Y - b.Y, 2) + Math.Pow(b.X - a.X, 2));
+            return top / bottom;
+        }
+
+        public static ComplexShapeElement CreateComplexShape(DPoint3d[] vertices)
+        {
+            ComplexShapeElement element = new ComplexShapeElement(model, null);
+            DSegment3d segment = new DSegment3d();
+    
+            for (int i = 0; i < vertices.Length - 1; i++)
+            {
+                segment.StartPoint = vertices[i];
+                segment.EndPoint = vertices[i + 1];
+                LineElement l = new LineElement(model, null, segment);
+                element.AddComponentElement(l);
+                l.Dispose();
+            }
+
+            segment.StartPoint = vertices[vertices.Length - 1];
+            segment.EndPoint = vertices[0];
+            LineElement lelem = new LineElement(model, null, segment);
+            element.AddComponentElement(lelem);
+            lelem.Dispose();
+
+            return element;
+        }
+
+        public static DVector3d VectorMultiplication(DVector3d vector1, DVector3d vector2)
+        {
+            DVector3d retVal = new DVector3d();
+            retVal.X = vector1.Y * vector2.Z - vector2.Y * vector1.Z;
+            retVal.Y = vector2.X * vector1.Z - vector1.X * vector2.Z;
+            retVal.Z = vector1.X * vector2.Y - vector2.X * vector1.Y;
+
+            return retVal;
+        }
+
+        private static DgnFile file = Session.Instance.GetActiveDgnFile();
+        private static DgnModel model = Session.Instance.GetActiveDgnModel();
+    }
+}
