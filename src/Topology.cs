@@ -354,6 +354,10 @@ namespace orthotiles
             {
                 last--;
             }
+            if (last != initialPoints.Count - 1)
+            {
+                indexs.Add(last);
+            }
             DouglasPeucker(initialPoints, first, last, tolerance, ref indexs);
 
             List<DPoint3d> res = new List<DPoint3d>();

@@ -74,6 +74,14 @@ namespace orthotiles.Tests
         }
 
         [Fact]
+        public void DouglasPeuckerXY_ClosedPolygonKeepsCornerBeforeClosingPoint()
+        {
+            SetUorPerMaster(1);
+            List<DPoint3d> closed = new List<DPoint3d>(Square) { new(0, 0) };
+            AssertXY(Topology.DouglasPeuckerXY(closed, 0.5), (0, 0), (10, 0), (10, 10), (0, 10), (0, 0));
+        }
+
+        [Fact]
         public void DouglasPeuckerXY_NullOrThreePointsComeBackAsGiven()
         {
             List<DPoint3d> triangle = Square.Take(3).ToList();
