@@ -441,7 +441,7 @@ namespace orthotiles
             return retVal;
         }
 
-        private static DgnFile file = Session.Instance.GetActiveDgnFile();
-        private static DgnModel model = Session.Instance.GetActiveDgnModel();
+        private static DgnFile file => Session.Instance.GetActiveDgnFile();
+        private static DgnModel model => Session.Instance.GetActiveDgnModel();
     }
 }

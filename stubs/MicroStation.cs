@@ -1,5 +1,6 @@
 // Stand-in for the MicroStation host (Bentley.MstnPlatformNET, Bentley.DgnPlatformNET), which no registry
-// serves: a plain session with one active file and model, and elements that only keep what they are given.
+// serves: a plain session with an active file and model that the host's side can switch, and elements
+// that only keep what they are given.
 // No design file is read or written; the host's side sets UorPerMaster on the active model.
 using System;
 using System.Collections.Generic;
@@ -13,12 +14,21 @@ namespace Bentley.MstnPlatformNET
     {
         public static Session Instance { get; } = new Session();
 
-        private readonly DgnFile file = new DgnFile();
-        private readonly DgnModel model = new DgnModel();
+        private DgnFile file = new DgnFile();
+        private DgnModel model = new DgnModel();
 
         public DgnFile GetActiveDgnFile() => file;
 
         public DgnModel GetActiveDgnModel() => model;
+
+        /// <summary>
+        /// Host's side: the user opens another design file or switches the active model
+        /// </summary>
+        public void MakeActive(DgnFile activeFile, DgnModel activeModel)
+        {
+            file = activeFile;
+            model = activeModel;
+        }
     }
 }
 

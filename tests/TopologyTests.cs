@@ -1,3 +1,4 @@
+using Bentley.DgnPlatformNET;
 using Bentley.DgnPlatformNET.Elements;
 using Bentley.GeometryNET;
 using Bentley.MstnPlatformNET;
@@ -62,6 +63,10 @@ namespace orthotiles.Tests
         {
             SetUorPerMaster(250);
             Assert.Equal(250, Topology.UorInMU());
+            DgnModel switchedModel = new DgnModel();
+            switchedModel.GetModelInfo().UorPerMaster = 40;
+            Session.Instance.MakeActive(new DgnFile(), switchedModel);
+            Assert.Equal(40, Topology.UorInMU());
         }
 
         [Fact]
