@@ -63,9 +63,8 @@ namespace orthotiles.Tests
         {
             SetUorPerMaster(250);
             Assert.Equal(250, Topology.UorInMU());
-            DgnModel switchedModel = new DgnModel();
-            switchedModel.GetModelInfo().UorPerMaster = 40;
-            Session.Instance.MakeActive(new DgnFile(), switchedModel);
+            Session.Instance.MakeActive(new DgnFile(), new DgnModel());
+            SetUorPerMaster(40);
             Assert.Equal(40, Topology.UorInMU());
         }
 
