@@ -189,23 +189,23 @@ namespace orthotiles
             double param0, param1;
 
             // Offsetting first boundary
-            DVector3d lastToFirstVector = new DVector3d(vertList[count - 1], vertList[0]);
-            DVector3d firstToNextVector = new DVector3d(vertList[0], vertList[1]);
-            DVector3d rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
-            DVector3d rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+            DVector3d previousToCurrentVector = new DVector3d(vertList[count - 1], vertList[0]);
+            DVector3d currentToNextVector = new DVector3d(vertList[0], vertList[1]);
+            DVector3d rotatePreviousToCurrentVector = previousToCurrentVector.Rotate90CCWXY();
+            DVector3d rotateCurrentToNextVector = currentToNextVector.Rotate90CCWXY();
 
-            rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
-            rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+            rotatePreviousToCurrentVector.TryScaleToLengthInPlace(offset * previousToCurrentVector.Magnitude / previousToCurrentVector.MagnitudeXY);
+            rotateCurrentToNextVector.TryScaleToLengthInPlace(offset * currentToNextVector.Magnitude / currentToNextVector.MagnitudeXY);
 
-            startPointA.X = vertList[count - 1].X + rotateLastToFirstVector.X;
-            startPointA.Y = vertList[count - 1].Y + rotateLastToFirstVector.Y;
-            endPointA.X = vertList[0].X + rotateLastToFirstVector.X;
-            endPointA.Y = vertList[0].Y + rotateLastToFirstVector.Y;
+            startPointA.X = vertList[count - 1].X + rotatePreviousToCurrentVector.X;
+            startPointA.Y = vertList[count - 1].Y + rotatePreviousToCurrentVector.Y;
+            endPointA.X = vertList[0].X + rotatePreviousToCurrentVector.X;
+            endPointA.Y = vertList[0].Y + rotatePreviousToCurrentVector.Y;
 
-            startPointB.X = vertList[0].X + rotateFirstToNextVector.X;
-            startPointB.Y = vertList[0].Y + rotateFirstToNextVector.Y;
-            endPointB.X = vertList[1].X + rotateFirstToNextVector.X;
-            endPointB.Y = vertList[1].Y + rotateFirstToNextVector.Y;
+            startPointB.X = vertList[0].X + rotateCurrentToNextVector.X;
+            startPointB.Y = vertList[0].Y + rotateCurrentToNextVector.Y;
+            endPointB.X = vertList[1].X + rotateCurrentToNextVector.X;
+            endPointB.Y = vertList[1].Y + rotateCurrentToNextVector.Y;
 
             lineA = new DSegment3d(startPointA, endPointA);
             lineB = new DSegment3d(startPointB, endPointB);
@@ -224,33 +224,33 @@ namespace orthotiles
             // Inverting offsetted boundary point if it's outside of polygon
             if(IsInsidePolygonXY(outVertices[0], vertList) == false)
             {
-                lastToFirstVector = new DVector3d(vertList[0], outVertices[0]);
-                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                outVertices[0].X = lastToFirstVector.X + vertList[0].X;
-                outVertices[0].Y = lastToFirstVector.Y + vertList[0].Y;
+                previousToCurrentVector = new DVector3d(vertList[0], outVertices[0]);
+                previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                outVertices[0].X = previousToCurrentVector.X + vertList[0].X;
+                outVertices[0].Y = previousToCurrentVector.Y + vertList[0].Y;
             }
 
             // Offsetting boundary from 2nd to next before last
             for(int i = 1; i < count - 1; i++)
             {
-                lastToFirstVector = new DVector3d(vertList[i - 1], vertList[i]);
-                firstToNextVector = new DVector3d(vertList[i], vertList[i + 1]);
-                rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
-                rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+                previousToCurrentVector = new DVector3d(vertList[i - 1], vertList[i]);
+                currentToNextVector = new DVector3d(vertList[i], vertList[i + 1]);
+                rotatePreviousToCurrentVector = previousToCurrentVector.Rotate90CCWXY();
+                rotateCurrentToNextVector = currentToNextVector.Rotate90CCWXY();
 
-                rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
-                rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+                rotatePreviousToCurrentVector.TryScaleToLengthInPlace(offset * previousToCurrentVector.Magnitude / previousToCurrentVector.MagnitudeXY);
+                rotateCurrentToNextVector.TryScaleToLengthInPlace(offset * currentToNextVector.Magnitude / currentToNextVector.MagnitudeXY);
 
-                startPointA.X = vertList[i - 1].X + rotateLastToFirstVector.X;
-                startPointA.Y = vertList[i - 1].Y + rotateLastToFirstVector.Y;
-                endPointA.X = vertList[i].X + rotateLastToFirstVector.X;
-                endPointA.Y = vertList[i].Y + rotateLastToFirstVector.Y;
+                startPointA.X = vertList[i - 1].X + rotatePreviousToCurrentVector.X;
+                startPointA.Y = vertList[i - 1].Y + rotatePreviousToCurrentVector.Y;
+                endPointA.X = vertList[i].X + rotatePreviousToCurrentVector.X;
+                endPointA.Y = vertList[i].Y + rotatePreviousToCurrentVector.Y;
 
-                startPointB.X = vertList[i].X + rotateFirstToNextVector.X;
-                startPointB.Y = vertList[i].Y + rotateFirstToNextVector.Y;
-                endPointB.X = vertList[i + 1].X + rotateFirstToNextVector.X;
-                endPointB.Y = vertList[i + 1].Y + rotateFirstToNextVector.Y;
+                startPointB.X = vertList[i].X + rotateCurrentToNextVector.X;
+                startPointB.Y = vertList[i].Y + rotateCurrentToNextVector.Y;
+                endPointB.X = vertList[i + 1].X + rotateCurrentToNextVector.X;
+                endPointB.Y = vertList[i + 1].Y + rotateCurrentToNextVector.Y;
 
                 lineA = new DSegment3d(startPointA, endPointA);
                 lineB = new DSegment3d(startPointB, endPointB);
@@ -267,32 +267,32 @@ namespace orthotiles
                 }
                 if (IsInsidePolygonXY(outVertices[i], vertList) == false)
                 {
-                    lastToFirstVector = new DVector3d(vertList[i], outVertices[i]);
-                    lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                    lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                    outVertices[i].X = lastToFirstVector.X + vertList[i].X;
-                    outVertices[i].Y = lastToFirstVector.Y + vertList[i].Y;
+                    previousToCurrentVector = new DVector3d(vertList[i], outVertices[i]);
+                    previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                    previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                    outVertices[i].X = previousToCurrentVector.X + vertList[i].X;
+                    outVertices[i].Y = previousToCurrentVector.Y + vertList[i].Y;
                 }
             }
 
             // Offsetting last boundary
-            lastToFirstVector = new DVector3d(vertList[count - 2], vertList[count - 1]);
-            firstToNextVector = new DVector3d(vertList[count - 1], vertList[0]);
-            rotateLastToFirstVector = lastToFirstVector.Rotate90CCWXY();
-            rotateFirstToNextVector = firstToNextVector.Rotate90CCWXY();
+            previousToCurrentVector = new DVector3d(vertList[count - 2], vertList[count - 1]);
+            currentToNextVector = new DVector3d(vertList[count - 1], vertList[0]);
+            rotatePreviousToCurrentVector = previousToCurrentVector.Rotate90CCWXY();
+            rotateCurrentToNextVector = currentToNextVector.Rotate90CCWXY();
 
-            rotateLastToFirstVector.TryScaleToLengthInPlace(offset * lastToFirstVector.Magnitude / lastToFirstVector.MagnitudeXY);
-            rotateFirstToNextVector.TryScaleToLengthInPlace(offset * firstToNextVector.Magnitude / firstToNextVector.MagnitudeXY);
+            rotatePreviousToCurrentVector.TryScaleToLengthInPlace(offset * previousToCurrentVector.Magnitude / previousToCurrentVector.MagnitudeXY);
+            rotateCurrentToNextVector.TryScaleToLengthInPlace(offset * currentToNextVector.Magnitude / currentToNextVector.MagnitudeXY);
 
-            startPointA.X = vertList[count - 2].X + rotateLastToFirstVector.X;
-            startPointA.Y = vertList[count - 2].Y + rotateLastToFirstVector.Y;
-            endPointA.X = vertList[count - 1].X + rotateLastToFirstVector.X;
-            endPointA.Y = vertList[count - 1].Y + rotateLastToFirstVector.Y;
+            startPointA.X = vertList[count - 2].X + rotatePreviousToCurrentVector.X;
+            startPointA.Y = vertList[count - 2].Y + rotatePreviousToCurrentVector.Y;
+            endPointA.X = vertList[count - 1].X + rotatePreviousToCurrentVector.X;
+            endPointA.Y = vertList[count - 1].Y + rotatePreviousToCurrentVector.Y;
 
-            startPointB.X = vertList[count - 1].X + rotateFirstToNextVector.X;
-            startPointB.Y = vertList[count - 1].Y + rotateFirstToNextVector.Y;
-            endPointB.X = vertList[0].X + rotateFirstToNextVector.X;
-            endPointB.Y = vertList[0].Y + rotateFirstToNextVector.Y;
+            startPointB.X = vertList[count - 1].X + rotateCurrentToNextVector.X;
+            startPointB.Y = vertList[count - 1].Y + rotateCurrentToNextVector.Y;
+            endPointB.X = vertList[0].X + rotateCurrentToNextVector.X;
+            endPointB.Y = vertList[0].Y + rotateCurrentToNextVector.Y;
 
             lineA = new DSegment3d(startPointA, endPointA);
             lineB = new DSegment3d(startPointB, endPointB);
@@ -310,11 +310,11 @@ namespace orthotiles
 
             if(IsInsidePolygonXY(outVertices[count-1], vertList) == false)
             {
-                lastToFirstVector = new DVector3d(vertList[count - 1], outVertices[count - 1]);
-                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                lastToFirstVector = lastToFirstVector.Rotate90CWXY();
-                outVertices[count - 1].X = lastToFirstVector.X + vertList[count - 1].X;
-                outVertices[count - 1].Y = lastToFirstVector.Y + vertList[count - 1].Y;
+                previousToCurrentVector = new DVector3d(vertList[count - 1], outVertices[count - 1]);
+                previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                previousToCurrentVector = previousToCurrentVector.Rotate90CWXY();
+                outVertices[count - 1].X = previousToCurrentVector.X + vertList[count - 1].X;
+                outVertices[count - 1].Y = previousToCurrentVector.Y + vertList[count - 1].Y;
             }
 
             return outVertices;
