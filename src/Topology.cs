@@ -79,40 +79,40 @@ namespace orthotiles
             lineA = new DSegment3d(vertList[0], vertList[1]);
             DPoint3d tmpPoint = lineA.PointAtFraction((offset / refVector1.MagnitudeXY) * (-1.0));
 
-            DVector3d tmpVect1 = refVector1.Rotate90CCWXY();
-            DVector3d tmpVect2 = refVector1.Rotate90CWXY();
-            tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
-            tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            DVector3d leftVect1 = refVector1.Rotate90CCWXY();
+            DVector3d rightVect1 = refVector1.Rotate90CWXY();
+            leftVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            rightVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
 
-            outVertices[0].X = tmpPoint.X + tmpVect1.X;
-            outVertices[0].Y = tmpPoint.Y + tmpVect1.Y;
-            outVertices[count * 2 - 1].X = tmpPoint.X + tmpVect2.X;
-            outVertices[count * 2 - 1].Y = tmpPoint.Y + tmpVect2.Y;
+            outVertices[0].X = tmpPoint.X + leftVect1.X;
+            outVertices[0].Y = tmpPoint.Y + leftVect1.Y;
+            outVertices[count * 2 - 1].X = tmpPoint.X + rightVect1.X;
+            outVertices[count * 2 - 1].Y = tmpPoint.Y + rightVect1.Y;
 
             // Offsetting boundary line inside of tile -> 2nd line to next one before last
             for (int i = 1; i < count - 1; i++)
             {
                 refVector1 = new DVector3d(vertList[i - 1], vertList[i]);
                 DVector3d refVector2 = new DVector3d(vertList[i], vertList[i + 1]);
-                tmpVect1 = refVector1.Rotate90CCWXY();
-                tmpVect2 = refVector1.Rotate90CWXY();
-                DVector3d tmpVect3 = refVector2.Rotate90CCWXY();
-                DVector3d tmpVect4 = refVector2.Rotate90CWXY();
+                leftVect1 = refVector1.Rotate90CCWXY();
+                rightVect1 = refVector1.Rotate90CWXY();
+                DVector3d leftVect2 = refVector2.Rotate90CCWXY();
+                DVector3d rightVect2 = refVector2.Rotate90CWXY();
 
-                tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
-                tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
-                tmpVect3.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
-                tmpVect4.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
+                leftVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+                rightVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+                leftVect2.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
+                rightVect2.TryScaleToLengthInPlace(offset * refVector2.Magnitude / refVector2.MagnitudeXY);
 
-                startPointA.X = vertList[i - 1].X + tmpVect1.X;
-                startPointA.Y = vertList[i - 1].Y + tmpVect1.Y;
-                endPointA.X = vertList[i].X + tmpVect1.X;
-                endPointA.Y = vertList[i].Y + tmpVect1.Y;
+                startPointA.X = vertList[i - 1].X + leftVect1.X;
+                startPointA.Y = vertList[i - 1].Y + leftVect1.Y;
+                endPointA.X = vertList[i].X + leftVect1.X;
+                endPointA.Y = vertList[i].Y + leftVect1.Y;
 
-                startPointB.X = vertList[i].X + tmpVect3.X;
-                startPointB.Y = vertList[i].Y + tmpVect3.Y;
-                endPointB.X = vertList[i + 1].X + tmpVect3.X;
-                endPointB.Y = vertList[i + 1].Y + tmpVect3.Y;
+                startPointB.X = vertList[i].X + leftVect2.X;
+                startPointB.Y = vertList[i].Y + leftVect2.Y;
+                endPointB.X = vertList[i + 1].X + leftVect2.X;
+                endPointB.Y = vertList[i + 1].Y + leftVect2.Y;
 
                 lineA = new DSegment3d(startPointA, endPointA);
                 lineB = new DSegment3d(startPointB, endPointB);
@@ -127,15 +127,15 @@ namespace orthotiles
                     outVertices[i] = pCommon;
                 }
 
-                startPointA.X = vertList[i - 1].X + tmpVect2.X;
-                startPointA.Y = vertList[i - 1].Y + tmpVect2.Y;
-                endPointA.X = vertList[i].X + tmpVect2.X;
-                endPointA.Y = vertList[i].Y + tmpVect2.Y;
+                startPointA.X = vertList[i - 1].X + rightVect1.X;
+                startPointA.Y = vertList[i - 1].Y + rightVect1.Y;
+                endPointA.X = vertList[i].X + rightVect1.X;
+                endPointA.Y = vertList[i].Y + rightVect1.Y;
 
-                startPointB.X = vertList[i].X + tmpVect4.X;
-                startPointB.Y = vertList[i].Y + tmpVect4.Y;
-                endPointB.X = vertList[i + 1].X + tmpVect4.X;
-                endPointB.Y = vertList[i + 1].Y + tmpVect4.Y;
+                startPointB.X = vertList[i].X + rightVect2.X;
+                startPointB.Y = vertList[i].Y + rightVect2.Y;
+                endPointB.X = vertList[i + 1].X + rightVect2.X;
+                endPointB.Y = vertList[i + 1].Y + rightVect2.Y;
 
                 lineA = new DSegment3d(startPointA, endPointA);
                 lineB = new DSegment3d(startPointB, endPointB);
@@ -156,15 +156,15 @@ namespace orthotiles
             lineA = new DSegment3d(vertList[count - 2], vertList[count - 1]);
             tmpPoint = lineA.PointAtFraction(1.0 + offset / refVector1.MagnitudeXY);
             
-            tmpVect1 = refVector1.Rotate90CCWXY();
-            tmpVect2 = refVector1.Rotate90CWXY();
-            tmpVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
-            tmpVect2.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            leftVect1 = refVector1.Rotate90CCWXY();
+            rightVect1 = refVector1.Rotate90CWXY();
+            leftVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
+            rightVect1.TryScaleToLengthInPlace(offset * refVector1.Magnitude / refVector1.MagnitudeXY);
 
-            outVertices[count - 1].X = tmpPoint.X + tmpVect1.X;
-            outVertices[count - 1].Y = tmpPoint.Y + tmpVect1.Y;
-            outVertices[count].X = tmpPoint.X + tmpVect2.X;
-            outVertices[count].Y = tmpPoint.Y + tmpVect2.Y;
+            outVertices[count - 1].X = tmpPoint.X + leftVect1.X;
+            outVertices[count - 1].Y = tmpPoint.Y + leftVect1.Y;
+            outVertices[count].X = tmpPoint.X + rightVect1.X;
+            outVertices[count].Y = tmpPoint.Y + rightVect1.Y;
 
             return outVertices;
         }
